@@ -1,5 +1,4 @@
 using Shareable;
-using Shareable.model;
 using Shareable.service;
 using System.Web;
 

@@ -5,7 +5,7 @@ using Shareable;
 using Shareable.dao;
 using Shareable.domain;
 
-namespace dao {
+namespace Shareable.dao {
     class SiteDao : AbstractDao {
         const string COL_ID = "id";
         const string COL_NAME = "name";

@@ -5,7 +5,7 @@ using Shareable;
 using Shareable.dao;
 using Shareable.domain;
 
-namespace dao
+namespace Shareable.dao
 {
     class SiteItemDao : AbstractDao
     {

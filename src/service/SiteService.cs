@@ -12,6 +12,7 @@ namespace Shareable.service
     {
 
         private SiteItemDao _siteItemDao;
+        private SiteDao _siteDao;
         private Dictionary<int, Dictionary<String, String>> memory;
         private bool isAdmin;
         private int currentSiteId;
@@ -20,6 +21,7 @@ namespace Shareable.service
         {
             // create dao instance
             _siteItemDao = new SiteItemDao(connectionString, connectionType);
+            _siteDao = new SiteDao(connectionString, connectionType);
             // create memory
             memory = new Dictionary<int, Dictionary<String, String>>();
         }
@@ -40,12 +42,12 @@ namespace Shareable.service
 
         public SiteItem getSiteItem(int siteItemId)
         {
-            return _siteItemDao.getSiteItem(siteItemId);
+            return _siteItemDao.getSiteItemById(siteItemId);
         }
 
         public SiteItem[] getSiteItemsBySiteId(int siteId) {
             int[] siteIds = new int[] {siteId};
-            return _siteItemDao.getSiteItems(siteIds);
+            return _siteItemDao.getSiteItemsBySiteIds(siteIds);
         }
 
         public bool copySiteItems(int oldSiteId, int newSiteId, bool overwriteData)
@@ -86,12 +88,12 @@ namespace Shareable.service
         }
 
         public void deleteSiteItem(int siteItemId) {
-            _siteItemDao.deleteSiteItem(siteItemId);
+            _siteItemDao.removeSiteItemById(siteItemId);
         }
 
         public void deleteSiteItemBySiteIdAndKey(int siteId, String key)
         {
-            _siteItemDao.deleteSiteItemBySiteIdAndKey(siteId, key);
+            _siteItemDao.removeSiteItemBySiteIdAndKey(siteId, key);
         }
 
         public SiteItem getSiteItemBySiteIdAndKey(int siteId, String key)
@@ -165,39 +167,39 @@ namespace Shareable.service
           
         private int insertSite(Site site)
         {
-            return _siteItemDao.insertSite(site);
+            return _siteDao.insertSite(site);
         }
 
         private int[] insertSites(Site[] sites) {
-            return _siteItemDao.insertSites(sites);
+            return _siteDao.insertSites(sites);
         }
 
         private void updateSite(Site site) {
-            _siteItemDao.updateSite(site);
+            _siteDao.updateSite(site);
         }
 
         public void deleteAllSites() {
-            _siteItemDao.deleteAllSites();
+            _siteDao.cleanSites();
         }
 
         public void deleteSite(int siteId) {
-            _siteItemDao.deleteSite(siteId);
+            _siteDao.removeSiteById(siteId);
         }
 
         public void deleteSites(int[] siteIds) {
-            _siteItemDao.deleteSites(siteIds);
+            _siteDao.removeSiteByIds(siteIds);
         }
 
         public Site getSite(int siteId) {
-            return _siteItemDao.getSite(siteId);
+            return _siteDao.getSiteById(siteId);
         }
 
         public Site[] getSites(int[] siteIds) {
-            return _siteItemDao.getSites(siteIds);
+            return _siteDao.getSitesByIds(siteIds);
         }
 
         public Site[] getAllSites() {
-            return _siteItemDao.getAllSites();
+            return _siteDao.getSites();
         }
 
         private String replacementNoRecursion(Match m) {
@@ -316,7 +318,7 @@ namespace Shareable.service
                     memory.Remove(id);
                 }
 
-                SiteItem[] siteItems = _siteItemDao.getSiteItems(siteIds);
+                SiteItem[] siteItems = _siteItemDao.getSiteItemsBySiteIds(siteIds);
                 Dictionary<int,Dictionary<String,String>> memory2 = new Dictionary<int, Dictionary<String,String>>();
                 Dictionary<String, String> map = null;
 

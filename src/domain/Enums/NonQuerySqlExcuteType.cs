@@ -1,0 +1,9 @@
+namespace Shareable.domain.Enums
+{
+    public enum NonQuerySqlExcuteType
+    {
+        FILLED,
+        ADD,
+        UPDATE
+    }
+}

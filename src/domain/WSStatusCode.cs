@@ -1,0 +1,8 @@
+namespace Shareable.domain
+{
+    public enum WSStatusCode
+    {
+        OK,
+        ERROR
+    }
+}
