@@ -45,8 +45,7 @@ namespace Shareable
             {
                 return "";
             }
-            HttpRequest request = context.Request;
-            String root = request.Url.GetLeftPart(UriPartial.Authority) + request.ApplicationPath.TrimEnd('/');
+            String root = context.Request.Url.GetLeftPart(UriPartial.Authority) + HttpRuntime.AppDomainAppVirtualPath.TrimEnd('/');
             return root + "/" + String.Join("/", parts);
         }
 

@@ -46,6 +46,14 @@ namespace Shareable.Tests
         }
 
         [Fact]
+        public void DefaultUrlIsTheServiceUnderTheApplicationRoot()
+        {
+            WebService.setDefaultASMXUrl("");
+            WebContext.open("http://localhost:8080/page.aspx", "");
+            Assert.Equal("http://localhost:8080/api_p/_entry.asmx", WebService.getDefaultASMXSecureUrl());
+        }
+
+        [Fact]
         public void CallsWithoutAServiceGiveTheirDefaultOrThrow()
         {
             AppSetting fallback = new AppSetting();
