@@ -82,7 +82,7 @@ namespace Shareable {
 
 				if (s.Contains("{")) {
 					string[] arrS = Methods.split(s, "{");
-					s = "{" + arrS[1];
+					s = "{" + string.Join("{", arrS, 1, arrS.Length - 1);
 
 					s = s.Remove(s.Length - 1);
 					

@@ -1,10 +1,10 @@
 // A stand-in for the settings web service that Shareable.WebService calls, for tries and tests on this machine.
 // Start: mono SettingsService.exe <port> <settings.json>
 // It listens on 127.0.0.1 at the port, reads the posted form field "json" (a WSRequest) and answers with a
-// WSResponse in the form WebService.getResponse reads: one opening character, the response's JSON (with the
-// braces inside its strings written as \u007b and \u007d) and one closing character. The service and method
-// names arrive empty, so it answers from the arguments: the setting whose code is the last argument, or all of
-// them where that is empty. The settings are a JSON array of AppSetting in the data file, read at each request.
+// WSResponse in the form WebService.getResponse reads: one opening character, the response's JSON and one
+// closing character. The service and method names arrive empty, so it answers from the arguments: the setting
+// whose code is the last argument, or all of them where that is empty. The settings are a JSON array of
+// AppSetting in the data file, read at each request.
 using System;
 using System.IO;
 using System.Linq;
@@ -72,9 +72,7 @@ namespace Stubs
                 response.setResultString(Methods.serializeObject(result));
             }
 
-            string json = Methods.serializeObject(response);
-            json = "{" + json.Substring(1, json.Length - 2).Replace("{", "\\u007b").Replace("}", "\\u007d") + "}";
-            byte[] reply = Encoding.UTF8.GetBytes("[" + json + "]");
+            byte[] reply = Encoding.UTF8.GetBytes("[" + Methods.serializeObject(response) + "]");
             context.Response.ContentType = "application/json";
             context.Response.OutputStream.Write(reply, 0, reply.Length);
             context.Response.Close();
