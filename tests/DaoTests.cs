@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using Shareable.dao;
+using Shareable.domain.Enums;
 using Xunit;
 
 namespace Shareable.Tests
@@ -40,7 +41,7 @@ namespace Shareable.Tests
     {
         private const string MARIADB = "Server=localhost;Database=shareable_test;Uid=shareable;Pwd=shareable;SslMode=None";
 
-        // Records in and out, column checks and clearing, the same on every server.
+        // Records in and out, column checks, failing statements and clearing, the same on every server.
         private static void recordsGoInAndOut(ProductDao dao)
         {
             dao.addProduct("apple", 3);
@@ -52,6 +53,9 @@ namespace Shareable.Tests
             Assert.Equal(14, dao.getTotalAmount());
             Assert.True(dao.getIsColumnNameExists("product", "amount"));
             Assert.False(dao.getIsColumnNameExists("product", "price"));
+
+            Assert.ThrowsAny<Exception>(() => dao.setAmount("select * from product where name = 'none'", 1));
+            Assert.ThrowsAny<Exception>(() => dao.createTable("CREATE TABLE product (id INT)"));
 
             Assert.Equal(3, dao.clear());
             Assert.Empty(dao.getAllNames("product"));
@@ -85,8 +89,9 @@ namespace Shareable.Tests
         }
 
         [Fact]
-        public void UnknownConnectionTypeThrows()
+        public void ConnectionTypeNamesTheServerAndAnUnknownOneThrows()
         {
+            Assert.Equal(DatabaseType.SQL, new ProductDao("Data Source=x.db", "sqlsrv").getDatabaseType());
             Assert.ThrowsAny<Exception>(() => new ProductDao("Data Source=x.db", "postgres"));
         }
     }

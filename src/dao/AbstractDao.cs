@@ -146,7 +146,7 @@ namespace Shareable.dao
             connectionType = connectionType.ToLower().Trim();
             switch (connectionType.Replace("Ò", "")) {
                 case "sqlsrv":
-                    databaseType = Shareable.domain.Enums.DatabaseType.MSACCESS;
+                    databaseType = Shareable.domain.Enums.DatabaseType.SQL;
                     break;
                 case "mysql":
                     databaseType = Shareable.domain.Enums.DatabaseType.MYSQL;
@@ -343,6 +343,7 @@ namespace Shareable.dao
                     adapter.Update(dataTable);
                 }
             } catch (Exception) {
+                throw;
             }
         }
 
@@ -367,6 +368,7 @@ namespace Shareable.dao
                     adapter.Update(dataTable);
                 }
             } catch {
+                throw;
             }
         }
 
@@ -1037,6 +1039,7 @@ namespace Shareable.dao
                     }
                 }
             } catch (System.Exception) {
+                throw;
             }
 
             return result;
