@@ -26,7 +26,7 @@ HttpContext.Current.Response.End();
 
         public static void closeMsgBoxAndReload()
         {
-            string script = @" alert(""message"");" + @"window.opener.location.replace(window.opener.location)" + "window.close()";
+            string script = @"<script> alert(""message"");" + @"window.opener.location.replace(window.opener.location);" + "window.close();</script>";
             HttpContext.Current.Response.Write(script);
             HttpContext.Current.Response.End();
 

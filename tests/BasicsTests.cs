@@ -44,16 +44,17 @@ namespace Shareable.Tests
         }
 
         [Fact]
-        public void ObjectComparerSortsByTwoPropertiesOneDescending()
+        public void ObjectComparerSortsByTwoPropertiesOneDescendingWithNullsFirst()
         {
             AppSetting[] settings = {
                 new AppSetting { applicationName = "b", code = "x" },
                 new AppSetting { applicationName = "a", code = "x" },
                 new AppSetting { applicationName = "b", code = "y" },
+                new AppSetting { code = "z" },
             };
             ArrayList list = new ArrayList(settings);
             list.Sort(new ObjectComparer(new[] { "applicationName", "code" }, new[] { false, true }));
-            Assert.Equal(new object[] { settings[1], settings[2], settings[0] }, list.ToArray());
+            Assert.Equal(new object[] { settings[3], settings[1], settings[2], settings[0] }, list.ToArray());
         }
     }
 }

@@ -34,6 +34,14 @@ namespace Shareable.Tests
         }
 
         [Fact]
+        public void CopyingSiteItemsReportsItemsThatCouldNotBeAdded()
+        {
+            // adding an item ends in hidden SQL, so each copy fails and the copy says so
+            db.addItem(5, "title", "Welcome");
+            Assert.True(service.copySiteItems(5, 6, false));
+        }
+
+        [Fact]
         public void TextsAreCachedPerSiteUntilTheSiteIsReloaded()
         {
             int title = db.addItem(5, "title", "Welcome");
@@ -70,11 +78,14 @@ namespace Shareable.Tests
         {
             db.addItem(5, "title", "Welcome");
             db.addItem(5, "greeting", "Hello {getText:5:title}");
+            db.addItem(5, "x", "x{getText:5:y}");
+            db.addItem(5, "y", "y{getText:5:x}");
 
             Assert.Equal("<meta charset=\"utf-8\"> site 5: Welcome, Hello Welcome",
                 service.getTextByUnformattedText("<meta charset=\"#charset#\"> site {currentSiteId}: {getText:{currentSiteId}:title}, {getText:5:greeting}", false, 5));
             Assert.Equal("[ ][ ][ ]", service.getTextByUnformattedText("[{getText:5:missing}][{getText:9:title}][{getText:title}]", false, 5));
             Assert.Equal("22", service.getTextByUnformattedText("{currentSiteId}"));
+            Assert.Equal("xy ", service.getTextByUnformattedText("{getText:5:x}", false, 5));
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace Shareable.Tests
 
             output = WebContext.open("http://localhost/page.aspx", "");
             UI.closeMsgBoxAndReload();
-            Assert.StartsWith(" alert(\"message\");window.opener.location.replace(window.opener.location)", output.ToString());
+            Assert.StartsWith("<script> alert(\"message\");window.opener.location.replace(window.opener.location);window.close();</script>", output.ToString());
         }
 
         [Fact]
@@ -58,7 +58,7 @@ namespace Shareable.Tests
         {
             SiteDatabase db = new SiteDatabase();
             db.addItem(5, "banner_hideOnPages", "Banner");
-            db.addItem(22, "hideOnPages", "// pages without the banner\nlogin.aspx;admin/");
+            db.addItem(22, "hideOnPages", "// pages without the banner\nlogin.aspx;admin/;\n");
             SiteService service = new SiteService(db.connectionString, "sqlite");
 
             WebContext.open("http://localhost/Admin/Users.aspx", "");

@@ -14,6 +14,7 @@ namespace Shareable.service
         private SiteItemDao _siteItemDao;
         private SiteDao _siteDao;
         private Dictionary<int, Dictionary<String, String>> memory;
+        private HashSet<String> resolving = new HashSet<String>();
         private bool isAdmin;
         private int currentSiteId;
 
@@ -68,7 +69,7 @@ namespace Shareable.service
                 try {
                     addSiteItem(newSiteId, oldSiteItem.getKey(), oldSiteItem.getText());
                 } catch (Exception e) {
-                    // do nothing
+                    errorOccured = true;
                 }
             }
             
@@ -218,7 +219,7 @@ namespace Shareable.service
             String mValue = Convert.ToString(m.Groups [1]);
             String result = ShareableStrings.SPACE;
 
-            if(mValue.Contains(ShareableStrings.SITE_ID_SEPARATOR)) 
+            if(mValue.Contains(ShareableStrings.SITE_ID_SEPARATOR) && !resolving.Contains(mValue)) 
             {
                 String[] splitText = Methods.split(mValue, ShareableStrings.SITE_ID_SEPARATOR);                  
 
@@ -234,7 +235,7 @@ namespace Shareable.service
 
                         if(siteKey.Contains(ShareableStrings.KEY_HIDE_ON_PAGES)) 
                         {
-                            String[] hiddenPages = getTextBySiteIdAndKey(22, ShareableStrings.KEY_HIDE_ON_PAGES).Split(new String[] { ShareableStrings.SEMI_COLON, ShareableStrings.NEWLINE }, StringSplitOptions.None);
+                            String[] hiddenPages = getTextBySiteIdAndKey(22, ShareableStrings.KEY_HIDE_ON_PAGES).Split(new String[] { ShareableStrings.SEMI_COLON, ShareableStrings.NEWLINE }, StringSplitOptions.RemoveEmptyEntries);
                                                         
                             foreach(String hiddenPage in hiddenPages)
                             {   
@@ -279,7 +280,9 @@ namespace Shareable.service
             }
 
             if(result.Contains(ShareableStrings.TAG_GET_TEXT)) {
+                resolving.Add(mValue);
                 result = getTextByUnformattedText(result, isAdmin, currentSiteId);
+                resolving.Remove(mValue);
             }
 
             return result;
