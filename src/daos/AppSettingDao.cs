@@ -40,7 +40,7 @@ namespace Shareable.daos
             return appSetting;
         }
 
-        private Dictionary<string, object> convertToHashTable(AppSetting appSetting)
+        private Dictionary<string, object> convertToDictionary(AppSetting appSetting)
         {
             Dictionary<string, object> map = new Dictionary<string, object>();
 
@@ -58,7 +58,7 @@ namespace Shareable.daos
             return map;
         }
 
-        private AppSetting convertRowToDatabank(DataRow row)
+        private AppSetting convertRowToAppSetting(DataRow row)
         {
             AppSetting appSetting = new AppSetting();
 
@@ -164,7 +164,7 @@ namespace Shareable.daos
             for (int i = 0; i < rows.Length; i++)
             {
                 DataRow row = rows[i];
-                appSettingList.Add(this.convertRowToDatabank(row));
+                appSettingList.Add(this.convertRowToAppSetting(row));
             }
 
             AppSetting[] appSettings = appSettingList.ToArray();
@@ -181,12 +181,12 @@ namespace Shareable.daos
         public void updateAppSetting(AppSetting appSetting)
         {
             string sqlString = "" + appSetting.getId();
-            this.updateSqlRecordBySqlString(sqlString, this.convertToHashTable(appSetting));
+            this.updateSqlRecordBySqlString(sqlString, this.convertToDictionary(appSetting));
         }
 
         public int addAppSetting(AppSetting appSetting)
         {
-            return this.addSQLRecord("", this.convertToHashTable(appSetting));
+            return this.addSQLRecord("", this.convertToDictionary(appSetting));
         }
 
         public int[] addAppSettings(AppSetting[] appSettings)
@@ -196,7 +196,7 @@ namespace Shareable.daos
             {
                 AppSetting appSetting = appSettings[j];
                 
-                sqlRecordList.Add(this.convertToHashTable(appSetting));                
+                sqlRecordList.Add(this.convertToDictionary(appSetting));                
             }
 
             this.addSQLRecords("", sqlRecordList.ToArray());

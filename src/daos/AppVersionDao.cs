@@ -29,7 +29,7 @@ namespace Shareable.daos
             initConnection(connectionString, connectionType);
         }
 
-        private Dictionary<string, object> convertToHashTable(AppVersion appVersion)
+        private Dictionary<string, object> convertToDictionary(AppVersion appVersion)
         {
             Dictionary<string, object> map = new Dictionary<string, object>();
 
@@ -48,7 +48,7 @@ namespace Shareable.daos
             return map;
         }
 
-        private AppVersion convertRowToDatabank(DataRow row)
+        private AppVersion convertRowToAppVersion(DataRow row)
         {
             var columns = row.Table.Columns;
 
@@ -91,7 +91,7 @@ namespace Shareable.daos
         public AppVersion getAppVersionById(int id)
         {
             var row = getRowByPK(APP_VERSION, "id", id);
-            var exeVer = this.convertRowToDatabank(row);
+            var exeVer = this.convertRowToAppVersion(row);
 
             return exeVer;
             
@@ -103,7 +103,7 @@ namespace Shareable.daos
 
             try
             {
-                this.updateRecordByPK(APP_VERSION, "id", appVersion.getId(), convertToHashTable(appVersion));
+                this.updateRecordByPK(APP_VERSION, "id", appVersion.getId(), convertToDictionary(appVersion));
             }
             catch
             {
@@ -195,7 +195,7 @@ namespace Shareable.daos
 
         public int addAppVersion(AppVersion appVersion)
         {
-            return this.addSQLRecord("", this.convertToHashTable(appVersion));
+            return this.addSQLRecord("", this.convertToDictionary(appVersion));
         }
 
         public int[] addAppVersions(AppVersion[] appVersions)
@@ -204,7 +204,7 @@ namespace Shareable.daos
             for (int j = 0; j < appVersions.Length; j++)
             {
                 AppVersion appVersion = appVersions[j];
-                Dictionary<string, object> record = this.convertToHashTable(appVersion);
+                Dictionary<string, object> record = this.convertToDictionary(appVersion);
 
                 records.Add(record);
             }
@@ -226,8 +226,8 @@ namespace Shareable.daos
             sqlString += "\u00ADf";
             sqlString = sqlString.Replace("", keywords);
 
-            AppVersion[] AppVersions = this.getAppVersionsBySqlString(sqlString);
-            return AppVersions;
+            AppVersion[] appVersions = this.getAppVersionsBySqlString(sqlString);
+            return appVersions;
         }
 
         private AppVersion[] getAppVersionsByRows(DataRow[] rows)
@@ -237,7 +237,7 @@ namespace Shareable.daos
             for (int i = 0; i < rows.Length; i++)
             {
                 DataRow row = rows[i];
-                appVersionList.Add(this.convertRowToDatabank(row));
+                appVersionList.Add(this.convertRowToAppVersion(row));
             }
 
             AppVersion[] appVersions = appVersionList.ToArray();

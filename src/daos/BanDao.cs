@@ -29,7 +29,7 @@ namespace Shareable.daos
             initConnection(connectionString, connectionType);
         }
 
-        private Dictionary<string, object> convertToHashTable(Ban ban)
+        private Dictionary<string, object> convertToDictionary(Ban ban)
         {
             Dictionary<string, object> map = new Dictionary<string, object>();
 
@@ -43,26 +43,26 @@ namespace Shareable.daos
             return map;
         }
 
-        private Ban convertRowToDatabank(DataRow row)
+        private Ban convertRowToBan(DataRow row)
         {
-            Ban appSetting = new Ban();
+            Ban ban = new Ban();
 
-            appSetting.setUsername(Methods.convertToType<string>(row["username"]));
-            appSetting.setIpAddress(Methods.convertToType<string>(row["ip_address"]));
-            appSetting.setExpiredDate(Methods.convertToType<DateTime>(row["expired_date"]));
-            appSetting.setMessage(Methods.convertToType<string>(row["message"]));
+            ban.setUsername(Methods.convertToType<string>(row["username"]));
+            ban.setIpAddress(Methods.convertToType<string>(row["ip_address"]));
+            ban.setExpiredDate(Methods.convertToType<DateTime>(row["expired_date"]));
+            ban.setMessage(Methods.convertToType<string>(row["message"]));
 
-            appSetting.setId(Methods.convertToType<int>(row["id"]));
+            ban.setId(Methods.convertToType<int>(row["id"]));
 
-            return appSetting;
+            return ban;
         }
 
         public Ban[] getBans()
         {
             string sqlString = "";
-            Ban[] Bans = getBansBySqlString(sqlString);
+            Ban[] bans = getBansBySqlString(sqlString);
 
-            return Bans;
+            return bans;
         }
 
         public Ban getBanById(int id)
@@ -106,9 +106,9 @@ namespace Shareable.daos
         {
             string value = string.Join("ŠŇ", ipAddresss);
             string sqlString = "ł" + (value + "Š");
-            Ban[] appSettings = this.getBansBySqlString(sqlString);
+            Ban[] bans = this.getBansBySqlString(sqlString);
 
-            return appSettings;
+            return bans;
         }
 
         public bool deleteBansByIpAddresss(string[] ipAddresss)
@@ -133,9 +133,9 @@ namespace Shareable.daos
         {
             string value = string.Join("ŠŇ", usernames);
             string sqlString = "ł" + (value + "Š");
-            Ban[] appSettings = this.getBansBySqlString(sqlString);
+            Ban[] bans = this.getBansBySqlString(sqlString);
 
-            return appSettings;
+            return bans;
         }
 
         public bool deleteBansByUsernames(string[] usernames)
@@ -178,7 +178,7 @@ namespace Shareable.daos
             for (int i = 0; i < rows.Length; i++)
             {
                 DataRow row = rows[i];
-                banList.Add(this.convertRowToDatabank(row));
+                banList.Add(this.convertRowToBan(row));
             }
 
             Ban[] bans = banList.ToArray();
@@ -210,7 +210,7 @@ namespace Shareable.daos
             try
             {
                 string sqlString = "" + ban.getId();
-                this.updateSqlRecordBySqlString(sqlString, this.convertToHashTable(ban));
+                this.updateSqlRecordBySqlString(sqlString, this.convertToDictionary(ban));
             }
             catch
             {
@@ -222,7 +222,7 @@ namespace Shareable.daos
 
         public int addBan(Ban ban)
         {
-            return this.addSQLRecord("", this.convertToHashTable(ban));
+            return this.addSQLRecord("", this.convertToDictionary(ban));
         }
 
         public int[] addBans(Ban[] bans)
@@ -233,7 +233,7 @@ namespace Shareable.daos
             {
                 Ban ban = bans[j];
 
-                sqlRecordList.Add(this.convertToHashTable(ban));
+                sqlRecordList.Add(this.convertToDictionary(ban));
             }
 
             this.addSQLRecords("", sqlRecordList.ToArray());
