@@ -58,7 +58,7 @@ namespace Shareable.dao
         public Log[] getAll()
         {
             String sqlString = TABLE_NAME + "";
-            return getRecordsfromSqlString(sqlString);
+            return getRecordsFromSqlString(sqlString);
         }
 
         public Log get(int id)
@@ -70,7 +70,7 @@ namespace Shareable.dao
         {
             String idStr = String.Join("", Methods.convertToStringArray(ids));
             String sqlString = TABLE_NAME + "" + idStr + "";
-            return getRecordsfromSqlString(sqlString);
+            return getRecordsFromSqlString(sqlString);
         }
 
 
@@ -85,7 +85,7 @@ namespace Shareable.dao
         {
             String namesStr = String.Join("", escapeValues(applicationNames));
             String sqlString = TABLE_NAME + "" + namesStr + "";
-            return getRecordsfromSqlString(sqlString);
+            return getRecordsFromSqlString(sqlString);
         }
         public void deleteByApplicationNames(String[] applicationNames)
         {
@@ -98,7 +98,7 @@ namespace Shareable.dao
         {
             String typesStr = String.Join("", escapeValues(logTypes));
             String sqlString = TABLE_NAME + "" + typesStr + "";
-            return getRecordsfromSqlString(sqlString);
+            return getRecordsFromSqlString(sqlString);
         }
         public void deleteByLogTypes(String[] logTypes)
         {
@@ -110,7 +110,7 @@ namespace Shareable.dao
         private Log getRecordFromSqlString(String sqlString)
         {
             Log log = null;
-            Log[] logs = getRecordsfromSqlString(sqlString);
+            Log[] logs = getRecordsFromSqlString(sqlString);
             bool findLog = logs.Length == 1;
             if (findLog)
             {
@@ -119,7 +119,7 @@ namespace Shareable.dao
             return log;
         }
 
-        private Log[] getRecordsfromSqlString(String sqlString)
+        private Log[] getRecordsFromSqlString(String sqlString)
         {
             DataRow[] records = getRowsBySqlString(sqlString);
             List<Log> logs = new List<Log>();
@@ -168,7 +168,7 @@ namespace Shareable.dao
             sqlString += "";
             sqlString += "";
             sqlString = sqlString.Replace("", keywords);
-            return getRecordsfromSqlString(sqlString);
+            return getRecordsFromSqlString(sqlString);
         }
     }
 }

@@ -20,13 +20,13 @@ namespace Shareable.dao {
         }
 
         private Dictionary<string, object> getDictionaryFromSite(Site site) {
-            var paramters = new Dictionary<string, object>();
-            paramters.Add(COL_ID, site.getId());
-            paramters.Add(COL_NAME, site.getName());
-            paramters.Add(COL_DATE_CREATION, site.getDateCreation());
-            paramters.Add(COL_DATE_MODIFICATION, site.getDateModification());
+            var parameters = new Dictionary<string, object>();
+            parameters.Add(COL_ID, site.getId());
+            parameters.Add(COL_NAME, site.getName());
+            parameters.Add(COL_DATE_CREATION, site.getDateCreation());
+            parameters.Add(COL_DATE_MODIFICATION, site.getDateModification());
 
-            return paramters;
+            return parameters;
         }
 
         private Site getSiteFromRow(System.Data.DataRow row) {
@@ -103,8 +103,8 @@ namespace Shareable.dao {
             var count = sites.Length;
             var ids = new int[0];
             for (int i = 0; i < count; i ++) {
-                var siteItem = sites[i];
-                recordItems.Add(this.getDictionaryFromSite(siteItem));
+                var site = sites[i];
+                recordItems.Add(this.getDictionaryFromSite(site));
             }
             this.addSQLRecords("", recordItems.ToArray());
             return ids;

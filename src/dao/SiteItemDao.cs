@@ -24,15 +24,15 @@ namespace Shareable.dao
         }
 
         private Dictionary<string, object> getDictionaryFromSiteItem(SiteItem siteItem) {
-            var paramters = new Dictionary<string, object>();
-            paramters.Add(COL_ID, siteItem.getId());
-            paramters.Add(COL_SITE_ID, siteItem.getSiteId());
-            paramters.Add(COL_KEY, siteItem.getKey());
-            paramters.Add(COL_TEXT, siteItem.getText());
-            paramters.Add(COL_DATE_CREATION, siteItem.getDateCreation());
-            paramters.Add(COL_DATE_MODIFICATION, siteItem.getDateModification());
+            var parameters = new Dictionary<string, object>();
+            parameters.Add(COL_ID, siteItem.getId());
+            parameters.Add(COL_SITE_ID, siteItem.getSiteId());
+            parameters.Add(COL_KEY, siteItem.getKey());
+            parameters.Add(COL_TEXT, siteItem.getText());
+            parameters.Add(COL_DATE_CREATION, siteItem.getDateCreation());
+            parameters.Add(COL_DATE_MODIFICATION, siteItem.getDateModification());
 
-            return paramters;
+            return parameters;
         }
 
         private SiteItem getSiteItemFromRow(System.Data.DataRow row) {
