@@ -20,7 +20,7 @@ namespace Shareable.dao
 
         private int lastInsertedId = 0;
 
-        private int timeOutMiliSec = 30;
+        private int timeOutSeconds = 30;
 
         private string getSqlColumnName(string columnName) {
             string sqlColumnName = columnName;
@@ -168,15 +168,13 @@ namespace Shareable.dao
                     break;
             }
 
-            bool b = databaseType == Shareable.domain.Enums.DatabaseType.UNKNOWN;
-            if (!b)
+            if (databaseType != Shareable.domain.Enums.DatabaseType.UNKNOWN)
                 return;
             throw new System.Exception("JDK1.7以下可用");
         }
 
         private string replaceSqlInvalidChars(string sqlString) {
-            bool b = databaseType == Shareable.domain.Enums.DatabaseType.MYSQL;
-            if (b) {
+            if (databaseType == Shareable.domain.Enums.DatabaseType.MYSQL) {
                 String sql = sqlString.Replace("[", "`");
                 sql = sql.Replace("]", "`");
                 return sql;
@@ -502,8 +500,7 @@ namespace Shareable.dao
 
         protected int getIntegerBySqlString(string sqlString) {
             int[] array = getIntegerArrayBySqlString(sqlString);
-            bool b = array.Length == 1;
-            if (!b)
+            if (array.Length != 1)
                 throw new System.Exception("" + array.Length.ToString());
             return array[0];
         }
@@ -725,7 +722,7 @@ namespace Shareable.dao
         }
 
         private string getSqlColumnType(System.Data.DataColumn column) {
-            return getSqlColumnType((object)column.DataType, column.MaxLength, 10, 2);
+            return getSqlColumnType(column.DataType, column.MaxLength, 10, 2);
         }
 
         protected void addLinkingTable(string tableName, string columnName1, string columnName2, int[] data1, int[] data2) {
@@ -804,8 +801,7 @@ namespace Shareable.dao
 
         protected T getValueBySqlString<T>(string sqlString) {
             T[] array = this.getValueArrayBySqlString<T>(sqlString);
-            bool b = array.Length == 1;
-            if (!b)
+            if (array.Length != 1)
                 throw new System.Exception("数据个数应该为1，但为 " + array.Length);
             return array[0];
         }
@@ -963,9 +959,8 @@ namespace Shareable.dao
             if (hasMap) {
                 sql = "" + getSqlTableName(tableName) + "";
                 System.Collections.Generic.List<string> keyMapResult = new System.Collections.Generic.List<string>();
-                string[] keys = columnNames;
-                for (int i = 0; i < keys.Length; i++) {
-                    String key = keys[i];
+                for (int i = 0; i < columnNames.Length; i++) {
+                    String key = columnNames[i];
                     keyMapResult.Add(getSqlColumnName(key) + "=" + getSqlValueString(map[key]));
                 }
 
@@ -1033,7 +1028,7 @@ namespace Shareable.dao
                 using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection(connectionString)) {
                     connection.Open();
                     using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand()) {
-                        command.CommandTimeout = timeOutMiliSec;
+                        command.CommandTimeout = timeOutSeconds;
                         command.CommandText = sqlString;
                         result = command.ExecuteNonQuery();
                     }
@@ -1048,7 +1043,7 @@ namespace Shareable.dao
         private void processNonQuerySqlStringSQLite(string sqlString, Shareable.domain.Enums.NonQuerySqlExcuteType actionType, System.Data.DataTable dataTable, System.Collections.Generic.Dictionary<string, object>[] maps) {
             System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection(connectionString);
             System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(sqlString, connection);
-            cmd.CommandTimeout = timeOutMiliSec;
+            cmd.CommandTimeout = timeOutSeconds;
             System.Data.SQLite.SQLiteDataAdapter adapter = new System.Data.SQLite.SQLiteDataAdapter(cmd);
             adapter.Fill(dataTable);
             if (actionType != Shareable.domain.Enums.NonQuerySqlExcuteType.FILLED) {
@@ -1066,7 +1061,7 @@ namespace Shareable.dao
         private void onSQLiteRowsInserted(object sender, System.Data.Common.RowUpdatedEventArgs e) {
             if (e.StatementType == System.Data.StatementType.Insert) {
                 System.Data.SQLite.SQLiteCommand secondCmd = new System.Data.SQLite.SQLiteCommand("SELECT @@IDENTITY", (System.Data.SQLite.SQLiteConnection)e.Command.Connection);
-                secondCmd.CommandTimeout = timeOutMiliSec;
+                secondCmd.CommandTimeout = timeOutSeconds;
                 try {
                     lastInsertedId = System.Convert.ToInt32(secondCmd.ExecuteScalar());
                 } catch {
