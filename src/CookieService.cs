@@ -50,7 +50,7 @@ namespace Shareable
             myCookie.Value = value;
             if (expirationDays != 0)
             {
-                myCookie.Expires = DateTime.Now.AddDays((double)expirationDays);
+                myCookie.Expires = DateTime.Now.AddDays(expirationDays);
             }
             HttpContext.Current.Response.Cookies.Add(myCookie);
            

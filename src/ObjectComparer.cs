@@ -17,8 +17,8 @@ namespace Shareable
             {
                 PropertyInfo pi = objType.GetProperty(Fields[i]);
                 PropertyInfo pi1 = objType1.GetProperty(Fields[i]);
-                IComparable c1 = (IComparable)pi.GetValue(x,(object[])null);
-                object c2 = pi1.GetValue(y, (object[])null);
+                IComparable c1 = (IComparable)pi.GetValue(x, null);
+                object c2 = pi1.GetValue(y, null);
                 int result = c1 == null ? (c2 == null ? 0 : -1) : c1.CompareTo(c2);
                 bool descending = Descending[i];
                 if (result != 0)

@@ -52,7 +52,6 @@ namespace Shareable {
 			}
 
 			WSResponse wsResponse = getResponseSecure(url, timeOutSeconds, serviceName, methodName, args);
-			bool success = wsResponse.getStatusCode() == WSStatusCode.OK;
 			errorMessage = wsResponse.errorMessage;
 
 			result = Methods.deserializeObject2<T>(wsResponse.getResultString(), defaultValue);

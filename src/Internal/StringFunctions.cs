@@ -6,9 +6,7 @@ namespace Shareable.Internal
     {
         public static String left(String param, int length)
         {
-            {
-                return param.Substring(0, length);
-            }
+            return param.Substring(0, length);
         }
 
         public static string replace(String param, String oldText, String newText)
@@ -18,7 +16,7 @@ namespace Shareable.Internal
 
         public static string right(String param, int length)
         {
-            { return param.Substring(param.Length - length, length); }
+            return param.Substring(param.Length - length, length);
         }
         public static String mid(String param, int startIndex, int length)
         {

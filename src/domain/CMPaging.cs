@@ -18,7 +18,7 @@ namespace Shareable.domain
         
             _items = new T[0];
             int totalCount = items.Length;
-            int numPages = (int) Math.Ceiling((decimal) totalCount / (decimal) numPerPage);            
+            int numPages = (int) Math.Ceiling((decimal) totalCount / numPerPage);            
             
             if(numPages < currentPage) {
                 currentPage = numPages;

@@ -68,7 +68,7 @@ namespace Shareable.service
             {
                 try {
                     addSiteItem(newSiteId, oldSiteItem.getKey(), oldSiteItem.getText());
-                } catch (Exception e) {
+                } catch (Exception) {
                     errorOccured = true;
                 }
             }
@@ -269,7 +269,7 @@ namespace Shareable.service
                         }
                     } 
                 } 
-                catch (Exception e) 
+                catch (Exception) 
                 {
                     // do nothing
                 }
