@@ -60,15 +60,7 @@ namespace Shareable.dao
         public bool getIsTableNameExist(string tableName) {
             System.Collections.Generic.List<string> tableNames = new System.Collections.Generic.List<string>();
             tableNames.AddRange(getAllTableNames());
-            bool result = false;
-            bool yesTableName = tableNames.Contains(tableName);
-            if (yesTableName) {
-                result = true;
-            } else {
-                result = false;
-            }
-
-            return result;
+            return tableNames.Contains(tableName);
         }
 
         public bool getIsColumnNameExists(string tableName, string columnName) {
@@ -506,13 +498,7 @@ namespace Shareable.dao
         }
 
         private bool isSingleRowAdd(Shareable.domain.Enums.NonQuerySqlExcuteType actionType, int rowCount) {
-            bool result = false;
-            bool isSingleRow = actionType == Shareable.domain.Enums.NonQuerySqlExcuteType.ADD ? rowCount == 1 : false;
-            if (isSingleRow) {
-                result = true;
-            }
-
-            return result;
+            return actionType == Shareable.domain.Enums.NonQuerySqlExcuteType.ADD && rowCount == 1;
         }
 
         public bool copyTable(string oldTableName, string newTableName) {
