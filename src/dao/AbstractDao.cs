@@ -320,45 +320,37 @@ namespace Shareable.dao
             System.Data.OleDb.OleDbConnection connection = new System.Data.OleDb.OleDbConnection(connectionString);
             System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand(sqlString, connection);
             System.Data.OleDb.OleDbDataAdapter adapter = new System.Data.OleDb.OleDbDataAdapter(cmd);
-            try {
-                adapter.Fill(dataTable);
-                if (actionType != Shareable.domain.Enums.NonQuerySqlExcuteType.FILLED) {
-                    fillDataRowsByMaps(actionType, dataTable, maps);
-                    System.Data.OleDb.OleDbCommandBuilder builder = new System.Data.OleDb.OleDbCommandBuilder(adapter);
-                    bool listenInsert = isSingleRowAdd(actionType, dataTable.Rows.Count);
-                    if (listenInsert) {
-                        adapter.RowUpdated += new System.Data.OleDb.OleDbRowUpdatedEventHandler(onOleDbRowsInserted);
-                    }
-
-                    adapter.Update(dataTable);
+            adapter.Fill(dataTable);
+            if (actionType != Shareable.domain.Enums.NonQuerySqlExcuteType.FILLED) {
+                fillDataRowsByMaps(actionType, dataTable, maps);
+                System.Data.OleDb.OleDbCommandBuilder builder = new System.Data.OleDb.OleDbCommandBuilder(adapter);
+                bool listenInsert = isSingleRowAdd(actionType, dataTable.Rows.Count);
+                if (listenInsert) {
+                    adapter.RowUpdated += new System.Data.OleDb.OleDbRowUpdatedEventHandler(onOleDbRowsInserted);
                 }
-            } catch (Exception) {
-                throw;
+
+                adapter.Update(dataTable);
             }
         }
 
         private void processNonQuerySqlStringMySql(String sqlString, Shareable.domain.Enums.NonQuerySqlExcuteType actionType, System.Data.DataTable dataTable, System.Collections.Generic.Dictionary<string, object>[] maps) {
-            try {
-                MySql.Data.MySqlClient.MySqlConnection connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
-                MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand(sqlString, connection);
-                MySql.Data.MySqlClient.MySqlDataAdapter adapter = new MySql.Data.MySqlClient.MySqlDataAdapter(cmd);
-                adapter.Fill(dataTable);
-                if (actionType != Shareable.domain.Enums.NonQuerySqlExcuteType.FILLED) {
-                    fillDataRowsByMaps(actionType, dataTable, maps);
-                    MySql.Data.MySqlClient.MySqlCommandBuilder builder = new MySql.Data.MySqlClient.MySqlCommandBuilder(adapter);
-                    if (actionType == Shareable.domain.Enums.NonQuerySqlExcuteType.UPDATE) {
-                        builder.ConflictOption = System.Data.ConflictOption.OverwriteChanges;
-                    }
-
-                    bool listenInsert = isSingleRowAdd(actionType, dataTable.Rows.Count);
-                    if (listenInsert) {
-                        adapter.RowUpdated += new MySql.Data.MySqlClient.MySqlRowUpdatedEventHandler(onMySqlRowsInserted);
-                    }
-
-                    adapter.Update(dataTable);
+            MySql.Data.MySqlClient.MySqlConnection connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
+            MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand(sqlString, connection);
+            MySql.Data.MySqlClient.MySqlDataAdapter adapter = new MySql.Data.MySqlClient.MySqlDataAdapter(cmd);
+            adapter.Fill(dataTable);
+            if (actionType != Shareable.domain.Enums.NonQuerySqlExcuteType.FILLED) {
+                fillDataRowsByMaps(actionType, dataTable, maps);
+                MySql.Data.MySqlClient.MySqlCommandBuilder builder = new MySql.Data.MySqlClient.MySqlCommandBuilder(adapter);
+                if (actionType == Shareable.domain.Enums.NonQuerySqlExcuteType.UPDATE) {
+                    builder.ConflictOption = System.Data.ConflictOption.OverwriteChanges;
                 }
-            } catch {
-                throw;
+
+                bool listenInsert = isSingleRowAdd(actionType, dataTable.Rows.Count);
+                if (listenInsert) {
+                    adapter.RowUpdated += new MySql.Data.MySqlClient.MySqlRowUpdatedEventHandler(onMySqlRowsInserted);
+                }
+
+                adapter.Update(dataTable);
             }
         }
 
@@ -1010,17 +1002,13 @@ namespace Shareable.dao
 
         private int executeSQLiteSQL(string sqlString) {
             int result = 0;
-            try {
-                using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection(connectionString)) {
-                    connection.Open();
-                    using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand()) {
-                        command.CommandTimeout = timeOutSeconds;
-                        command.CommandText = sqlString;
-                        result = command.ExecuteNonQuery();
-                    }
+            using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection(connectionString)) {
+                connection.Open();
+                using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand()) {
+                    command.CommandTimeout = timeOutSeconds;
+                    command.CommandText = sqlString;
+                    result = command.ExecuteNonQuery();
                 }
-            } catch (System.Exception) {
-                throw;
             }
 
             return result;
