@@ -80,8 +80,7 @@ namespace Shareable {
 				string s = Methods.getWebServiceData(url, data, timeOutSeconds);
 
 				if (s.Contains("{")) {
-					string[] arrS = Methods.split(s, "{");
-					s = "{" + string.Join("{", arrS, 1, arrS.Length - 1);
+					s = s.Substring(s.IndexOf("{"));
 
 					s = s.Remove(s.Length - 1);
 					
